@@ -231,6 +231,7 @@ public static class Scene {
 		gm.spawnBotLeft = Obj("Spawn BL", -12, -8).transform;
 		gm.spawnBotRight = Obj("Spawn BR", 12, -8).transform;
 		gm.splashDamagePrefab = splash;
+		gm.chillBullets = true; // Player hits chill monsters, as far as the Ice Patch upgrade slows them
 		GameObject gameOver = Obj("Game Over Menu", 0, 0, 5);
 		gameOver.SetActive(false);
 		Label("Text", "", gameOver);
