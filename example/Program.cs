@@ -100,11 +100,10 @@ public static class Scene {
 		return h;
 	}
 
-	static ShootsBullets Gun(GameObject g, GameObject bullet, float range) {
+	static void Gun(GameObject g, GameObject bullet, float range) {
 		ShootsBullets s = g.AddComponent<ShootsBullets>();
 		s.bulletPrefab = bullet;
 		s.range = range;
-		return s;
 	}
 
 	static BulletBehaviour Bullet(string name, int layer, float damage, float perSecond, float speed, GameObject parent = null) {
