@@ -125,7 +125,8 @@ public class BulletBehaviour : MonoBehaviour {
 			if (splashDamage > 0) {
 				FindObjectOfType<GameManager>().DoSplashDamage(transform.position, splashRadius, 
 				                                               splashDamage * 
-				                                               GameManager.Instance.bulletBonusDamagePerc,
+				                                               (gameObject.layer == 9 ? GameManager.Instance.bulletBonusDamagePerc :
+				                                                GameManager.Instance.DifficultyExponential()),
 				                                               splashIsBurn,
 				                                               1 << (gameObject.layer != 9 ? 8 : 10));
 			}

@@ -24,6 +24,8 @@ public class Health : MonoBehaviour {
 	// This is to prevent all the enemies receiving multiple damage from the same bullet,
 	// which is a bad thing when you fire a lot of bullets.
 	private float invulTimer = 0.25f;
+	// Destroy waits for the frame's end, so a second killing hit in the same frame must not die again.
+	private bool dead;
 
 	// Use this for initialization
 	void Awake () {
@@ -106,6 +108,10 @@ public class Health : MonoBehaviour {
 	}
 
 	public void Die() {
+		if (dead)
+			return;
+		dead = true;
+
 		MonsterGenerator mg = GetComponent<MonsterGenerator>();
 		if (mg != null) {
 			Health h = mg.monsterPrefab.GetComponent<Health>();

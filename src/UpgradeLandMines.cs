@@ -20,6 +20,6 @@ public class UpgradeLandMines : UpgradeButton
 
     protected override string UpgradeName()
     {
-        return "Land Mine damage and area to " + (gm.landMineEffectiveness * 100).ToString("f0") + "%.";
+        return "Land Mine damage and area to " + ((gm.landMineEffectiveness + 0.1f) * 100).ToString("f0") + "%.";
     }
 }

@@ -19,7 +19,7 @@ public class UpgradeSlowZone : UpgradeButton
 
     protected override string UpgradeName()
     {
-        // Effectiveness 0.5 reads "50% slower".
-        return "Increase Ice Patch effect to " + ((gm.slowZoneEffectiveness) * 100).ToString("f0") + "% slower.";
+        // This shows the value after purchase, so 0.5 reads "60% slower".
+        return "Increase Ice Patch effect to " + ((gm.slowZoneEffectiveness + 0.1f) * 100).ToString("f0") + "% slower.";
     }
 }

@@ -232,6 +232,16 @@ public class GameTests {
 		Assert.Equal(monsters + 1, All<MonsterBehaviour>().Length);
 		Run(Scene.Frame);
 		Assert.Equal(bars - 1, All<Healthbar>().Length);
+
+		// Two hits that kill in one frame pay and count once
+		Health twice = Target(-100, 50);
+		twice.hps = 1;
+		int score = gm.score, kills = gm.totalEnemiesKilled;
+		Spawn(PlayerBullet, -100, 50);
+		Spawn(PlayerBullet, -100, 50);
+		Run(Scene.Frame);
+		Assert.Equal(score + 5, gm.score);
+		Assert.Equal(kills + 1, gm.totalEnemiesKilled);
 	}
 
 	[Fact]
@@ -451,7 +461,7 @@ public class GameTests {
 		Transform top = GameObject.Find("Turret Top").transform;
 		top.parent.rotation = Quaternion.Euler(0, 0, 90);
 		Run(Scene.Frame);
-		Assert.Equal(Quaternion.Euler(0, 0, -top.parent.rotation.z), top.rotation);
+		Assert.Equal(1, (top.rotation * new Vector3(0, 1, 0)).x, 3);
 
 		Scene.Enter("Close Help");
 		Spawn(Monster, 100, 0);

@@ -81,6 +81,20 @@ namespace UnityEngine {
 			return Axis(new Vector3(0, 1, 0), y) * Axis(new Vector3(1, 0, 0), x) * Axis(new Vector3(0, 0, 1), z);
 		}
 
+		// Degrees in [0, 360), in the order Euler takes them.
+		public Vector3 eulerAngles {
+			get {
+				return new Vector3(Degrees((float)System.Math.Asin(System.Math.Clamp(2 * (w * x - y * z), -1, 1))),
+					Degrees(Mathf.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+					Degrees(Mathf.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+			}
+		}
+
+		static float Degrees(float radians) {
+			float degrees = radians * Mathf.Rad2Deg;
+			return degrees < 0 ? degrees + 360 : degrees;
+		}
+
 		static Quaternion Axis(Vector3 axis, float degrees) {
 			float half = degrees * Mathf.Deg2Rad / 2, s = Mathf.Sin(half);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, Mathf.Cos(half));
