@@ -37,8 +37,8 @@ public class BulletBehaviour : MonoBehaviour {
 	/// <summary>
 	/// Solid collisions are routed through the trigger handler so both paths share one damage rule.
 	/// </summary>
-	void OnCollisionEnter2D(Collision2D colision) {
-		OnTriggerEnter2D(colision.collider);
+	void OnCollisionEnter2D(Collision2D collision) {
+		OnTriggerEnter2D(collision.collider);
 	}
 
 	// Update is called once per frame

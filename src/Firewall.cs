@@ -7,7 +7,7 @@ public class Firewall : MonoBehaviour {
 	/// <summary>
 	/// Created lazily, so Update does nothing until something has entered the trigger.
 	/// </summary>
-	private List<Health> mbs;
+	private List<Health> healths;
 
 	// Use this for initialization
 	void Start () {
@@ -16,42 +16,42 @@ public class Firewall : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D col) {
 		Debug.Log("OnTriggerEnter2D");
 		// Register the script component to the list, if it has one
-		if (mbs == null)
-			mbs = new List<Health>();
+		if (healths == null)
+			healths = new List<Health>();
 
-		Health mb = col.GetComponent<Health>();
-		if (mb != null) {
+		Health h = col.GetComponent<Health>();
+		if (h != null) {
 			// An entering object takes a burn hit immediately as well as on every later frame.
-			mb.TakeDamage(burnDamage * 
-			              GameManager.Instance.firewallEffectiveness, true);
-			mbs.Add(mb);
+			h.TakeDamage(burnDamage * 
+			             GameManager.Instance.firewallEffectiveness, true);
+			healths.Add(h);
 		}
 	}
 
 	void OnTriggerExit2D(Collider2D col) {
 		// Unregister it
-		if (mbs == null)
-			mbs = new List<Health>();
+		if (healths == null)
+			healths = new List<Health>();
 
-		Health mb = col.GetComponent<Health>();
-		if (mb != null) {
-			mbs.Remove(mb);
+		Health h = col.GetComponent<Health>();
+		if (h != null) {
+			healths.Remove(h);
 		}
 	}
 
 	// Update is called once per frame
 	void Update () {
-		if (mbs == null)
+		if (healths == null)
 			return; // Not ready yet
 
 		// Do damage to each every frame
-		foreach (Health mb in mbs) {
+		foreach (Health h in healths) {
 			// A registered object may have been destroyed without an exit event, so destroyed
 			// entries are skipped.
-			if (mb != null) {
-				mb.TakeDamage(burnDamage * 
-				              GameManager.Instance.firewallEffectiveness,
-				              true);
+			if (h != null) {
+				h.TakeDamage(burnDamage * 
+				             GameManager.Instance.firewallEffectiveness,
+				             true);
 			}
 		}
 	}
