@@ -107,8 +107,7 @@ public class GameManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Transform playerBase = GameObject.Find ("playerBase").transform;
-		this.playerBaseInstance = playerBase;
+		playerBaseInstance = GameObject.Find ("playerBase").transform;
 
 		// Setting score first credits 100 to totalScore, so totalScore is reset after it.
 		score = 100;

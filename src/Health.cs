@@ -130,7 +130,7 @@ public class Health : MonoBehaviour {
 		}
 		
 		GameManager.Instance.score += (int)(pointValue * 
-		                                     GameManager.Instance.DifficultyExponential());;
+		                                     GameManager.Instance.DifficultyExponential());
 
 		if (spawnOnDeath != null) {
 			for (int i = 0; i < numToSpawn; i++)
